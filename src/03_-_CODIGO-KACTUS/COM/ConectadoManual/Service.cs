@@ -19,6 +19,7 @@ namespace KNmEasigBD.ServiceReference {
         object AS_DataRequest(string ProviderName, object[] Data);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://kactus/IKNmEasigWCF/AS_GetProviderNames", ReplyAction="http://kactus/IKNmEasigWCF/AS_GetProviderNamesResponse")]
+        [System.ServiceModel.ServiceKnownType(typeof(object[]))]
         object AS_GetProviderNames();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://kactus/IKNmEasigWCF/AS_GetParams", ReplyAction="http://kactus/IKNmEasigWCF/AS_GetParamsResponse")]
