@@ -12,6 +12,7 @@ using System.Reflection;
 using System.Runtime.Serialization;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Xml;
 using KNmEasigBD.ServiceReference;
@@ -93,8 +94,9 @@ namespace KNmEasigWCF
                 {
                     return; //detenido
                 }
+                cliente.NoDelay = true; //cada respuesta sale en varias escrituras
                 lock (conexiones) conexiones.Add(cliente);
-                _ = Task.Run(() => Atender(cliente));
+                new Thread(() => Atender(cliente)) { IsBackground = true }.Start(); //una sesion por conexion
             }
         }
 
