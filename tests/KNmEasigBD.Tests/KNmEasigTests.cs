@@ -2,7 +2,9 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Runtime.InteropServices;
+using System.ServiceModel;
 using KNmEasigBD;
 using KNmEasigWCF;
 using Xunit;
@@ -228,11 +230,26 @@ namespace KNmEasigBD.Tests
                 Assert.Equal(new object[] { "registro" }, kactus.AS_GetRecords("Perdida", -1, out int cantidad, 0, "", ref parametros, ref ownerData));
                 Assert.Equal(new[] { "ProgramLogin", "AS_GetRecords" }, propio.Llamadas.Skip(antes).Select(l => l.Operacion));
                 Assert.Equal(new object[] { "user" }, propio.Llamadas[antes].Argumentos[0]);
+
+                // Tiempo agotado: el servidor pudo aplicar la actualización o el SQL, no se repiten
+                antes = propio.Llamadas.Length;
+                AgotarTiempo(kactus);
+                Assert.Contains("TimeoutException", Assert.Throws<COMException>(() => kactus.AS_ApplyUpdates("Perdida", "otro", 0, out errores, ref ownerData)).Message);
+                AgotarTiempo(kactus);
+                Assert.Contains("TimeoutException", Assert.Throws<COMException>(() => kactus.EjecutarSQL(new object[] { "insert" }, out object datos, out string error)).Message);
+                Assert.True(propio.Llamadas.Skip(antes).Count(l => l.Operacion == "AS_ApplyUpdates") <= 1);
+                Assert.True(propio.Llamadas.Skip(antes).Count(l => l.Operacion == "EjecutarSQL") <= 1);
             }
             finally
             {
                 propio.Detener();
             }
+        }
+
+        private static void AgotarTiempo(KNmEasig kactus)
+        {
+            object canal = typeof(KNmEasig).GetField("com", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(kactus);
+            ((IClientChannel)canal).OperationTimeout = TimeSpan.FromTicks(1);
         }
 
         [Fact]

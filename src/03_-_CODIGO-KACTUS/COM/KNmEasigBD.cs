@@ -98,8 +98,7 @@ namespace KNmEasigBD
             catch (System.TimeoutException ex1)
             {
                 InicializaServer();
-                lDataOut = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                return (lDataOut == null ? System.DBNull.Value : lDataOut);
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + Message);
             }
             catch (Exception ex)
             {
@@ -509,12 +508,7 @@ namespace KNmEasigBD
             catch (System.TimeoutException ex)
             {
                 InicializaServer();
-
-                //recargando
-                object[] lData = (object[])pDataIN;
-                lint = com.EjecutarSQL(lData, out lDataOut, out pStError);
-                pDataOUT = lDataOut;
-                return lint;
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message);
             }
             catch (Exception ex)
             {
