@@ -8,7 +8,7 @@ namespace KNmEasigBD
     [ComVisible(true)]
     public interface IKNmEasig
     {
-        void Set_Appserver(string valueA, string valueB);
+        void Set_Appserver(string host, string port);
         int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError); 
         int Generic(object pDataIN, out object pDataOUT);
         //BUSINESS PROCESS
@@ -45,7 +45,7 @@ namespace KNmEasigBD
 
         private void InicializaServer()
         {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_host, g_port);
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
             {
                 throw new System.Runtime.InteropServices.COMException(g_Txterror);
@@ -56,17 +56,17 @@ namespace KNmEasigBD
         private object g_data_in;
         private object g_data_out;
         private string g_Txterror;
-        private string g_valueA;
-        private string g_valueB;
+        private string g_host;
+        private string g_port;
         #endregion
 
         #region Metodos Interface
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string host, string port)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_host = host;
+            g_port = port;
 
-            ServiceWrapper<ServiceReference.IPayrollServiceWcf> wrapper = new ServiceWrapper<ServiceReference.IPayrollServiceWcf>(valueA, valueB);
+            ServiceWrapper<ServiceReference.IPayrollServiceWcf> wrapper = new ServiceWrapper<ServiceReference.IPayrollServiceWcf>(host, port);
 
             com = wrapper.Channel;
         }
