@@ -292,9 +292,9 @@ namespace KNmEasigBD
                 g_data_in = p_data_in; //guardando los datos de entrada para reintentos
                 Object[] pDataIN = (object[])p_data_in;
                 object[] pDataOUT;
-                int returnValue2 = com.ProgramLogin(pDataIN, out pDataOUT, out p_txtError);
+                int returnValue = com.ProgramLogin(pDataIN, out pDataOUT, out p_txtError);
                 p_data_out = pDataOUT;
-                return returnValue2;
+                return returnValue;
             }
             catch (System.ServiceModel.FaultException ex)
             {
@@ -434,8 +434,7 @@ namespace KNmEasigBD
             try
             {
                 object[] lData = (object[])pDataIN;
-                var lint = com.GenerarRMT(lData);
-                return lint;
+                return com.GenerarRMT(lData);
             }
             catch (System.ServiceModel.FaultException ex)
             {
@@ -520,10 +519,10 @@ namespace KNmEasigBD
         {
             try
             {
-                object[] pData = (object[])pDataIn;
-                object[] pDataOutOut;
-                var r = com.ActualizarSueldos(pData, out pDataOutOut);
-                pDataOut = pDataOutOut;
+                object[] lData = (object[])pDataIn;
+                object[] lDataOut;
+                var r = com.ActualizarSueldos(lData, out lDataOut);
+                pDataOut = lDataOut;
                 return r;
             }
             catch (System.ServiceModel.FaultException ex)
@@ -548,10 +547,10 @@ namespace KNmEasigBD
         {
             try
             {
-                object[] pData = (object[])pDataIn;
-                object[] pDataOutOut;
-                var r = com.GrabarNovedad(pData, out pDataOutOut);
-                pDataOut = pDataOutOut;
+                object[] lData = (object[])pDataIn;
+                object[] lDataOut;
+                var r = com.GrabarNovedad(lData, out lDataOut);
+                pDataOut = lDataOut;
                 return r;
             }
             catch (System.ServiceModel.FaultException ex)
@@ -576,10 +575,10 @@ namespace KNmEasigBD
         {
             try
             {
-                object[] pData = (object[])pDataIn;
-                object[] pDataOutOut;
-                var r = com.ObtValDigiFlag(pData, out pDataOutOut);
-                pDataOut = pDataOutOut;
+                object[] lData = (object[])pDataIn;
+                object[] lDataOut;
+                var r = com.ObtValDigiFlag(lData, out lDataOut);
+                pDataOut = lDataOut;
                 return r;
             }
             catch (System.ServiceModel.FaultException ex)
@@ -604,10 +603,10 @@ namespace KNmEasigBD
         {
             try
             {
-                object[] pData = (object[])pDataIn;
-                object[] pDataOutOut;
-                var r = com.InsertaHeasi(pData, out pDataOutOut);
-                pDataOut = pDataOutOut;
+                object[] lData = (object[])pDataIn;
+                object[] lDataOut;
+                var r = com.InsertaHeasi(lData, out lDataOut);
+                pDataOut = lDataOut;
                 return r;
             }
             catch (System.ServiceModel.FaultException ex)
@@ -632,10 +631,10 @@ namespace KNmEasigBD
         {
             try
             {
-                object[] pData = (object[])pDataIn;
-                object[] pDataOutOut;
-                var r = com.ActualizaVencidos(pData, out pDataOutOut, out pError);
-                pDataOut = pDataOutOut;
+                object[] lData = (object[])pDataIn;
+                object[] lDataOut;
+                var r = com.ActualizaVencidos(lData, out lDataOut, out pError);
+                pDataOut = lDataOut;
                 return r;
             }
             catch (System.ServiceModel.FaultException ex)
